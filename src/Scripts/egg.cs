@@ -1,0 +1,147 @@
+using UnityEngine;
+
+public class egg : MonoBehaviour {
+    public static centertype c;
+    public type e1;
+    public int time;
+    public float force;
+
+    Animator player;
+    Animator centeranim;
+    Soundcrol SoundSorce;
+
+    public enum centertype {
+        good,
+        verygood,
+        normal,
+        miss,
+        purple,
+        black
+    }
+
+    public enum type {
+        n,
+        g,
+        p,
+        b,
+        v,
+        rainbow
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        centeranim = GameObject.Find("Center").GetComponent<Animator>();
+        SoundSorce = GameObject.Find("Soundcrol").GetComponent<Soundcrol>();
+        player = GameObject.Find("anim").GetComponent<Animator>();
+        Physics2D.IgnoreLayerCollision(8, 8, true);
+    }
+
+    void FixedUpdate()
+    {
+        time++;
+        if (time > 200)
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    public void OnCollisionEnter2D(Collision2D coll)
+    {
+        if (coll.gameObject.tag == "me")
+        {
+            switch (e1)
+            {
+                case type.g:
+                    SoundSorce.SendMessage("PlayEatingEgg");
+                    if (!GM.gameover)
+                    {
+                        c = centertype.verygood;
+                        centeranim.SetTrigger("change");
+                        GM.score += 2;
+                    }
+                    Destroy(gameObject);
+                    break;
+
+                case type.n:
+                    if (!GM.gameover)
+                    {
+                        c = centertype.good;
+                        centeranim.SetTrigger("change");
+                        GM.score++;
+                    }
+                    SoundSorce.SendMessage("PlayEatingEgg");
+                    Destroy(gameObject);
+                    break;
+
+                case type.v:
+                    if (!GM.gameover)
+                    {
+                        c = centertype.verygood;
+                        centeranim.SetTrigger("change");
+                        GM.score += 10;
+                    }
+                    SoundSorce.SendMessage("PlayEatingEgg");
+                    Destroy(gameObject);
+                    break;
+
+                case type.p:
+                    c = centertype.purple;
+                    centeranim.SetTrigger("change");
+                    SoundSorce.SendMessage("PlayEatingEgg");
+                    Playeranim.flash = 15;
+                    GM.ChangeDir();
+                    Invoke("ChangeDir()", 2f);
+                    Destroy(gameObject);
+                    break;
+
+                case type.b:
+                    c = centertype.black;
+                    Camerashake.shake = true;
+                    centeranim.SetTrigger("boom");
+                    SoundSorce.SendMessage("Playexplosion");
+                    GetComponent<Animator>().SetTrigger("boom");
+                    player.SetInteger("anim", 2);
+                    GameObject playerObject = GameObject.Find("PLAYER");
+                    Physics2D.IgnoreCollision(playerObject.GetComponent<BoxCollider2D>(), GetComponent<CircleCollider2D>(), true);
+                    playerObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 100000f * Time.deltaTime);
+                    GM.gameover = true;
+                    GM.errcount += 5;
+                    break;
+            }
+        }
+        else if (coll.gameObject.tag == "ground")
+        {
+            if (e1 != type.b && !GM.gameover)
+            {
+                c = centertype.miss;
+                centeranim.SetTrigger("change");
+            }
+
+            Physics2D.IgnoreCollision(GameObject.Find("PLAYER").GetComponent<BoxCollider2D>(), GetComponent<CircleCollider2D>(), true);
+
+            switch (e1)
+            {
+                case type.g:
+                case type.n:
+                case type.v:
+                case type.p:
+                    GetComponent<Animator>().SetTrigger("break");
+                    SoundSorce.SendMessage("Playbreak");
+                    GM.errcount++;
+                    break;
+
+                case type.b:
+                    Camerashake.shake = true;
+                    SoundSorce.SendMessage("Playboom");
+                    GetComponent<Animator>().SetTrigger("boom");
+                    break;
+            }
+        }
+    }
+
+    public void destory()
+    {
+        Destroy(gameObject);
+    }
+}
