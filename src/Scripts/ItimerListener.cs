@@ -1,0 +1,3 @@
+public interface ItimerListener {
+    void timerunout();
+}
