@@ -160,21 +160,21 @@ public static class Host {
     // Runs one typed command; false when it is not one.
     public static bool Do(string line) {
         var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        bool counted = w.Length > 1 && int.TryParse(w[^1], out int n) && n > 0;
+        int n = 0;
+        bool counted = w.Length > 1 && int.TryParse(w[^1], out n) && n > 0;
         var buttons = w.Skip(1).Take(w.Length - (w.FirstOrDefault() == "tap" ? 1 : 2)).ToArray();
         if (!buttons.All(b => GameObject.Find(b)?.GetComponent<GUITexture>() != null)) return false;
         switch (w.FirstOrDefault()) {
             case "wait" when w.Length == 2 && counted:
-                Frames(int.Parse(w[1]));
+                Frames(n);
                 return true;
             case "tap" when w.Length == 2:
                 Frames(1, Finger(w[1], TouchPhase.Began));
                 Frames(1, Finger(w[1], TouchPhase.Ended));
                 return true;
             case "hold" when w.Length is 3 or 4 && counted:
-                int frames = int.Parse(w[^1]);
-                for (int i = 0; i <= frames; i++) {
-                    var phase = i == 0 ? TouchPhase.Began : i == frames ? TouchPhase.Ended : TouchPhase.Stationary;
+                for (int i = 0; i <= n; i++) {
+                    var phase = i == 0 ? TouchPhase.Began : i == n ? TouchPhase.Ended : TouchPhase.Stationary;
                     Frames(1, buttons.Select(b => Finger(b, phase)).ToArray());
                 }
                 return true;
