@@ -29,7 +29,7 @@ public class GameTests {
     static List<egg> Eggs => Engine.objects.Select(o => o.GetComponent<egg>()).Where(e => e != null).ToList();
     static string Centre => Find("Center").GetComponent<SpriteRenderer>().sprite.name;
     static bool Shown(string life) => Find(life).GetComponent<SpriteRenderer>().enabled;
-    static void Wait(int frames) => Host.Do("wait " + frames);
+    static void Wait(int frames) => Host.Frames(frames);
 
     static GameObject Drop(GameObject prefab, float x) => Object.Instantiate(prefab, new Vector3(x, 0), Quaternion.identity);
 
