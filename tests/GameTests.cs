@@ -264,6 +264,11 @@ public class GameTests {
         WaitUntil(() => sprite.color.g < 0.5f);
         Wait(150);
         Assert.Equal(1, sprite.color.g, 2);
+        Find("PLAYER").GetComponent<Flashcolor>().FlashColors[0] = new Color(0, 0, 0, 0);
+        Drop(Gm.n, Player.x);
+        Assert.True(System.Threading.Tasks.Task.Run(() => WaitUntil(() => GM.score == 2)).Wait(5000));
+        Wait(10);
+        Assert.Equal(1, sprite.color.g, 2);
     }
 
     [Fact]

@@ -58,7 +58,7 @@ public class Flashcolor : MonoBehaviour {
     private IEnumerator Flash(float flashspeed, float flashtime) {
         changecolor = true;
         float current = Time.time;
-        while (Time.time - current < flashtime) {
+        while (Time.time - current < flashtime && FlashColors.Exists(c => c != new Color(0, 0, 0, 0))) {
             foreach (Color listcolor in FlashColors) {
                 if (listcolor != new Color(0, 0, 0, 0)) {
                     colornum = FlashColors.IndexOf(listcolor);
