@@ -199,7 +199,7 @@ public static class Host {
         }
         var timer = GameObject.Find("Timeer").GetComponent<GUIText>();
         int lives = new[] { "l1", "l2", "l3", "l4", "l5" }.Count(l => GameObject.Find(l).GetComponent<SpriteRenderer>().enabled);
-        var eggs = Engine.objects.Select(o => o.GetComponent<egg>()).Where(e => e != null)
+        var eggs = Engine.objects.Select(o => o.GetComponent<egg>()).Where(e => e != null && e.gameObject.activeInHierarchy)
             .Select(e => $" {e.e1}({e.transform.position.x:0.0},{e.transform.position.y:0.0})");
         return $"[game] score {GameObject.Find("score").GetComponent<GUIText>().text}{(timer.enabled ? ", timer " + timer.text : "")}"
             + $", lives {lives}, player x {GameObject.Find("PLAYER").transform.position.x:0.00}"

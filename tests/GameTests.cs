@@ -144,7 +144,7 @@ public class GameTests {
     }
 
     [Fact]
-    public void APurpleEggTurnsTheControlsRoundAndMakesThePlayerBlink() {
+    public void APurpleEggTurnsTheControlsRoundForTwoSecondsAndMakesThePlayerBlink() {
         var sprite = Find("anim").GetComponent<SpriteRenderer>();
         Drop(Gm.p, Player.x);
         WaitUntil(() => GM.dir == -1);
@@ -156,6 +156,8 @@ public class GameTests {
         Assert.Equal(0, Playeranim.flash);
         Assert.True(sprite.enabled);
         Assert.Equal(-1, GM.dir);
+        Wait(78);
+        Assert.Equal(1, GM.dir);
     }
 
     [Fact]

@@ -91,8 +91,8 @@ public class egg : MonoBehaviour {
                     SoundSorce.SendMessage("PlayEatingEgg");
                     Playeranim.flash = 15;
                     GM.ChangeDir();
-                    Invoke("ChangeDir()", 2f);
-                    Destroy(gameObject);
+                    Invoke("ChangeDir", 2f);
+                    gameObject.SetActive(false);
                     break;
 
                 case type.b:
@@ -138,6 +138,12 @@ public class egg : MonoBehaviour {
                     break;
             }
         }
+    }
+
+    void ChangeDir()
+    {
+        GM.ChangeDir();
+        Destroy(gameObject);
     }
 
     public void destory()
