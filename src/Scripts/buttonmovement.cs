@@ -36,10 +36,10 @@ public class buttonmovement : touchmanger {
     private void Awake() {
     }
 
-    Soundcrol SoundSorce;
+    Soundcrol SoundSource;
     // Use this for initialization
     private void Start() {
-        SoundSorce = GameObject.Find("Soundcrol").GetComponent<Soundcrol>();
+        SoundSource = GameObject.Find("Soundcrol").GetComponent<Soundcrol>();
     }
 
     // Update is called once per frame
@@ -51,7 +51,7 @@ public class buttonmovement : touchmanger {
         switch (Buttontype) {
             
             case type.startbutton:
-                SoundSorce.SendMessage("Playbutton");
+                SoundSource.SendMessage("Playbutton");
                 GM.gamestart = false;
                 pause = false;
                 showGUI = false;
@@ -59,13 +59,13 @@ public class buttonmovement : touchmanger {
                 Application.LoadLevel("Startscene");
                 break;
             case type.Playbutton:
-                SoundSorce.SendMessage("Playtryagain");
+                SoundSource.SendMessage("Playtryagain");
                 GM.up = true;
                 GM.rankb = false;
                 break;
 
             case type.RankButton:
-                SoundSorce.SendMessage("Playbutton");
+                SoundSource.SendMessage("Playbutton");
                 if (ranktime == 0) {
                     Ranking.ranking();
                     ranktime++;
@@ -74,7 +74,7 @@ public class buttonmovement : touchmanger {
                 break;
 
             case type.Pausebutton:
-                SoundSorce.SendMessage("Playbutton");
+                SoundSource.SendMessage("Playbutton");
                 pause = !pause;
 
                 if (pause == true) {

@@ -8,7 +8,7 @@ public class egg : MonoBehaviour {
 
     Animator player;
     Animator centeranim;
-    Soundcrol SoundSorce;
+    Soundcrol SoundSource;
 
     public enum centertype {
         good,
@@ -32,7 +32,7 @@ public class egg : MonoBehaviour {
     void Start()
     {
         centeranim = GameObject.Find("Center").GetComponent<Animator>();
-        SoundSorce = GameObject.Find("Soundcrol").GetComponent<Soundcrol>();
+        SoundSource = GameObject.Find("Soundcrol").GetComponent<Soundcrol>();
         player = GameObject.Find("anim").GetComponent<Animator>();
         Physics2D.IgnoreLayerCollision(8, 8, true);
     }
@@ -53,7 +53,7 @@ public class egg : MonoBehaviour {
             switch (e1)
             {
                 case type.g:
-                    SoundSorce.SendMessage("PlayEatingEgg");
+                    SoundSource.SendMessage("PlayEatingEgg");
                     if (!GM.gameover)
                     {
                         c = centertype.verygood;
@@ -70,7 +70,7 @@ public class egg : MonoBehaviour {
                         centeranim.SetTrigger("change");
                         GM.score++;
                     }
-                    SoundSorce.SendMessage("PlayEatingEgg");
+                    SoundSource.SendMessage("PlayEatingEgg");
                     Destroy(gameObject);
                     break;
 
@@ -81,14 +81,14 @@ public class egg : MonoBehaviour {
                         centeranim.SetTrigger("change");
                         GM.score += 10;
                     }
-                    SoundSorce.SendMessage("PlayEatingEgg");
+                    SoundSource.SendMessage("PlayEatingEgg");
                     Destroy(gameObject);
                     break;
 
                 case type.p:
                     c = centertype.purple;
                     centeranim.SetTrigger("change");
-                    SoundSorce.SendMessage("PlayEatingEgg");
+                    SoundSource.SendMessage("PlayEatingEgg");
                     Playeranim.flash = 15;
                     GM.ChangeDir();
                     Invoke("ChangeDir", 2f);
@@ -99,7 +99,7 @@ public class egg : MonoBehaviour {
                     c = centertype.black;
                     Camerashake.shake = true;
                     centeranim.SetTrigger("boom");
-                    SoundSorce.SendMessage("Playexplosion");
+                    SoundSource.SendMessage("Playexplosion");
                     GetComponent<Animator>().SetTrigger("boom");
                     player.SetInteger("anim", 2);
                     GameObject playerObject = GameObject.Find("PLAYER");
@@ -127,13 +127,13 @@ public class egg : MonoBehaviour {
                 case type.v:
                 case type.p:
                     GetComponent<Animator>().SetTrigger("break");
-                    SoundSorce.SendMessage("Playbreak");
+                    SoundSource.SendMessage("Playbreak");
                     GM.errcount++;
                     break;
 
                 case type.b:
                     Camerashake.shake = true;
-                    SoundSorce.SendMessage("Playboom");
+                    SoundSource.SendMessage("Playboom");
                     GetComponent<Animator>().SetTrigger("boom");
                     break;
             }

@@ -14,11 +14,11 @@ public class menucorl : touchmanger {
     Vector3 bordpos;
     SpriteRenderer black;
     static public bool Transformscene;
-    Soundcrol SoundSorce;
+    Soundcrol SoundSource;
     // Use this for initialization
     private void Start() {
         Guibutton = GameObject.Find("Guibutton");
-        SoundSorce = GameObject.Find("Soundcrol").GetComponent<Soundcrol>();
+        SoundSource = GameObject.Find("Soundcrol").GetComponent<Soundcrol>();
 
         black = GameObject.Find("black").GetComponent<SpriteRenderer>();
         bordpos = new Vector3(10, 0);
@@ -59,12 +59,12 @@ public class menucorl : touchmanger {
         switch (buttonnum) {
             case 1:
                 Transformscene = true;
-                SoundSorce.SendMessage("Playbutton");
+                SoundSource.SendMessage("Playbutton");
                 Application.LoadLevel("Startscene");
                 break;
 
             case 2:
-                SoundSorce.SendMessage("Playbutton");
+                SoundSource.SendMessage("Playbutton");
                 menumove = !menumove;
 
 

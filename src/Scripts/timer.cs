@@ -8,7 +8,7 @@ public class timer : MonoBehaviour {
     public List<GameObject> listeners = new List<GameObject>();
     public float timesec = 3;
 
-    Soundcrol SoundSorce;
+    Soundcrol SoundSource;
 
     public enum Timertype {
         CountdownTimer
@@ -16,7 +16,7 @@ public class timer : MonoBehaviour {
 
     // Use this for initialization
     private void Start() {
-        SoundSorce = GameObject.Find("Soundcrol").GetComponent<Soundcrol>();
+        SoundSource = GameObject.Find("Soundcrol").GetComponent<Soundcrol>();
         StartCoroutine(CountDown());
     }
 
@@ -28,7 +28,7 @@ public class timer : MonoBehaviour {
         while (timesec > 0) {
             yield return new WaitForSeconds(1);
             timesec--;
-            SoundSorce.SendMessage("Playtime");
+            SoundSource.SendMessage("Playtime");
             showtext(timesec);
         }
 
