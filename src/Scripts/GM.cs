@@ -49,8 +49,8 @@ public class GM : MonoBehaviour,ItimerListener {
     }
 
     private void FixedUpdate() {
-        detecExitkey();
-        loosedetrct();
+        detectExitkey();
+        losedetect();
         gameovermoveinUP();
         showlife();
         eggappeartime();
@@ -130,7 +130,7 @@ public class GM : MonoBehaviour,ItimerListener {
         }
     }
 
-    private void loosedetrct() {
+    private void losedetect() {
         if (errcount > 4) {
             gameover = true;
 
@@ -212,7 +212,7 @@ public class GM : MonoBehaviour,ItimerListener {
         gamestart = false;
         Application.LoadLevel("Startscene");
     }
-    private void detecExitkey()
+    private void detectExitkey()
     {
         if (Input.GetKeyDown(KeyCode.Menu))
         {
