@@ -33,9 +33,9 @@ public class timer : MonoBehaviour {
         }
 
         foreach (GameObject listener in listeners) {
-            ItimerListener ListofListeners = (ItimerListener)listener.GetComponent(typeof(ItimerListener));
-            if (ListofListeners != null) {
-                ListofListeners.timerunout();
+            ItimerListener timerListener = (ItimerListener)listener.GetComponent(typeof(ItimerListener));
+            if (timerListener != null) {
+                timerListener.timerunout();
             }
         }
     }
