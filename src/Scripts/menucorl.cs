@@ -10,7 +10,7 @@ public class menucorl : touchmanger {
     GameObject menu;
     GameObject Rankbord;
 
-    Vector3 p1;
+    Vector3 menupos;
     Vector3 bordpos;
     SpriteRenderer black;
     static public bool Transformscene;
@@ -23,7 +23,7 @@ public class menucorl : touchmanger {
         black = GameObject.Find("black").GetComponent<SpriteRenderer>();
         bordpos = new Vector3(10, 0);
 
-        p1 = new Vector3(0, 1.5f, 0);
+        menupos = new Vector3(0, 1.5f, 0);
         menu = GameObject.Find("menu");
         Rankbord = GameObject.Find("bord");
     }
@@ -33,12 +33,12 @@ public class menucorl : touchmanger {
         if (menumove == true) {
             bordpos = new Vector3(0, 0);
 
-            p1 = new Vector3(0, 5f, 0);
+            menupos = new Vector3(0, 5f, 0);
         }
         else {
             bordpos = new Vector3(10, 0);
 
-            p1 = new Vector3(0, 1.5f, 0);
+            menupos = new Vector3(0, 1.5f, 0);
         }
 
 
@@ -50,7 +50,7 @@ public class menucorl : touchmanger {
 
         }
 
-        menu.transform.position = Vector3.Lerp(menu.transform.position, p1, 0.1f);
+        menu.transform.position = Vector3.Lerp(menu.transform.position, menupos, 0.1f);
         Rankbord.transform.position = Vector3.Lerp(Rankbord.transform.position, bordpos, 0.1f);
         TouchInput(button);
     }
