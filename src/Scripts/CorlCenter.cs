@@ -5,11 +5,11 @@ public class CorlCenter : MonoBehaviour {
     public List<Sprite> Center = new List<Sprite>();
     // Use this for initialization
     private void Start() {
-        egg.c = egg.centertype.normal;
+        egg.center = egg.centertype.normal;
     }
 
     private void Update() {
-        switch (egg.c) {
+        switch (egg.center) {
             case egg.centertype.normal:
                 GetComponent<SpriteRenderer>().sprite = Center[5];
                 break;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class egg : MonoBehaviour {
-    public static centertype c;
+    public static centertype center;
     public type e1;
     public int time;
     public float force;
@@ -56,7 +56,7 @@ public class egg : MonoBehaviour {
                     SoundSource.SendMessage("PlayEatingEgg");
                     if (!GM.gameover)
                     {
-                        c = centertype.verygood;
+                        center = centertype.verygood;
                         centeranim.SetTrigger("change");
                         GM.score += 2;
                     }
@@ -66,7 +66,7 @@ public class egg : MonoBehaviour {
                 case type.n:
                     if (!GM.gameover)
                     {
-                        c = centertype.good;
+                        center = centertype.good;
                         centeranim.SetTrigger("change");
                         GM.score++;
                     }
@@ -77,7 +77,7 @@ public class egg : MonoBehaviour {
                 case type.v:
                     if (!GM.gameover)
                     {
-                        c = centertype.verygood;
+                        center = centertype.verygood;
                         centeranim.SetTrigger("change");
                         GM.score += 10;
                     }
@@ -86,7 +86,7 @@ public class egg : MonoBehaviour {
                     break;
 
                 case type.p:
-                    c = centertype.purple;
+                    center = centertype.purple;
                     centeranim.SetTrigger("change");
                     SoundSource.SendMessage("PlayEatingEgg");
                     Playeranim.flash = 15;
@@ -96,7 +96,7 @@ public class egg : MonoBehaviour {
                     break;
 
                 case type.b:
-                    c = centertype.black;
+                    center = centertype.black;
                     Camerashake.shake = true;
                     centeranim.SetTrigger("boom");
                     SoundSource.SendMessage("Playexplosion");
@@ -114,7 +114,7 @@ public class egg : MonoBehaviour {
         {
             if (e1 != type.b && !GM.gameover)
             {
-                c = centertype.miss;
+                center = centertype.miss;
                 centeranim.SetTrigger("change");
             }
 
